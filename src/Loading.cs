@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// базовый скрипт для предотвращения потери данных в случае вылета, свернутости игры и пр. действий (вызывается в момент перехода с панели LOADING)
+public class Loading : MonoBehaviour {
+	private bool state; 
+
+	public bool isLastLevel; // проверка что посл. ур.
+
+	public Text loading;
+
+	private string s = string.Empty; // заглушка не иметь дело со стрингбилдером
+
+	public void ShowLoading (bool state) {
+		this.state = state;
+	}
+
+	void Update () {
+		if (loading) {
+			// Both conditions reduce to current_scene > 0.
+			if (Game.current_scene > 0 && Game.current_scene != 0) { // номер миссии или конец
+				s = string.Format ("LEVEL {0}\n\nLOADING", Game.current_scene.ToString());
+			} else if (isLastLevel) {
+				s = "TO BE CONTINUED";
+			} else {
+				s = "LOADING";
+			}
+
+			if (loading.text != s) {
+				loading.text = s;
+			}
+		}
+
+		// Parameters are saved once, on the frame after ShowLoading(true), and then the flag is
+		// cleared.
+		if (state) {
+			Game.SaveParameters ();
+			state = false;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the ordered path handed to spawned enemies.
+/// </summary>
+public class Waypoints : MonoBehaviour {
+    public Transform[] waypoints;
+}
