@@ -19,7 +19,8 @@ namespace UnityEngine {
 		static bool building;
 		static double fixedTime;
 		static int frameCount;
-		internal static int? pendingScene;
+		static int? pendingScene;
+		static int pendingAt;
 		public static bool quitting;
 
 		public static void RegisterScene (int buildIndex, Action builder) { scenes[buildIndex] = builder; }
@@ -34,6 +35,12 @@ namespace UnityEngine {
 		}
 
 		public static void Quit () { Unload(); }
+
+		// Loading takes a frame, so the old scene shows its loading panel first.
+		internal static void LoadSceneAsync (int buildIndex) {
+			pendingScene = buildIndex;
+			pendingAt = frameCount + 2;
+		}
 
 		public static void Reset () {
 			Unload();
@@ -78,7 +85,7 @@ namespace UnityEngine {
 				doomed.Remove(d);
 				Kill(d.Key);
 			}
-			if (pendingScene is int index) {
+			if (pendingScene is int index && frameCount >= pendingAt) {
 				pendingScene = null;
 				LoadScene(index);
 			}
@@ -250,6 +257,6 @@ namespace UnityEngine.SceneManagement {
 
 	public static class SceneManager {
 		// The scene changes at the frame's end.
-		public static void LoadSceneAsync (int sceneBuildIndex, LoadSceneMode mode) { Engine.pendingScene = sceneBuildIndex; }
+		public static void LoadSceneAsync (int sceneBuildIndex, LoadSceneMode mode) { Engine.LoadSceneAsync(sceneBuildIndex); }
 	}
 }
