@@ -67,6 +67,10 @@ namespace UnityEngine {
 
 		public static void Frame () {
 			frameCount++;
+			if (pendingScene is int index && frameCount >= pendingAt) { // the end of the frame before
+				pendingScene = null;
+				LoadScene(index);
+			}
 			float dt = frameTime * Time.timeScale;
 			Time.time += dt;
 			Time.unscaledTime += frameTime;
@@ -84,10 +88,6 @@ namespace UnityEngine {
 			foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList()) {
 				doomed.Remove(d);
 				Kill(d.Key);
-			}
-			if (pendingScene is int index && frameCount >= pendingAt) {
-				pendingScene = null;
-				LoadScene(index);
 			}
 		}
 
