@@ -9,8 +9,8 @@ public static class LevelScene {
 		GameObject hq = Obj("HQ", null, 10, 0);
 		hq.tag = "headquaters";
 		HeadquatersAI h = hq.AddComponent<HeadquatersAI>();
-		h.smallSmoke = Particles("SmallSmoke", hq);
-		h.nuclearSmoke = Particles("NuclearSmoke", hq);
+		h.smallSmoke = Particles("SmallSmoke", hq, 5f);
+		h.nuclearSmoke = Particles("NuclearSmoke", hq, 5f);
 		h.detonation = Particles("Detonation", hq, 0.8f);
 
 		GameObject route = Obj("Waypoints");

@@ -7,7 +7,7 @@ public static class Prefabs {
 	public static Game CreateGame () {
 		Game game = Obj("Game").AddComponent<Game>();
 		int enemies = (1 << enemiesLayer) | (1 << obstaclesLayer);
-		game.prefabLAV = Tower(Game.TypeTower.LAV, 2000, 800, 10, 35, 3f, 120, Ammo<BulletAI>("Bullet", "enemy", enemies, 12));
+		game.prefabLAV = Tower(Game.TypeTower.LAV, 2000, 800, 10, 70, 3f, 120, Ammo<BulletAI>("Bullet", "enemy", enemies, 12));
 		game.prefabT90 = Tower(Game.TypeTower.T90, 4000, 1500, 40, 120, 3.5f, 30, Ammo<WhizbangAI>("Whizbang", "enemy", enemies, 10));
 		game.prefabMamont = Tower(Game.TypeTower.MAMONT, 6000, 2500, 50, 200, 3.5f, 20, Ammo<RocketAI>("Rocket", "enemy", enemies, 8));
 		game.prefabMamontD = Tower(Game.TypeTower.MAMONT_D, 8000, 3000, 60, 150, 4f, 40, Ammo<RocketAI>("Rocket", "enemy", enemies, 8));
