@@ -74,10 +74,6 @@ namespace UnityEngine {
 			float dt = frameTime * Time.timeScale;
 			Time.time += dt;
 			Time.unscaledTime += frameTime;
-			foreach (MonoBehaviour m in Behaviours().Where(m => !m.started)) {
-				m.started = true;
-				Call(m, "Start");
-			}
 			Time.deltaTime = Time.fixedDeltaTime;
 			for (fixedTime += dt; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
 				foreach (MonoBehaviour m in Behaviours()) Call(m, "FixedUpdate");
@@ -91,8 +87,13 @@ namespace UnityEngine {
 			}
 		}
 
+		// Start runs before a component's first FixedUpdate or Update.
 		static List<MonoBehaviour> Behaviours () {
-			return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
+			foreach (MonoBehaviour m in Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken && !m.started).ToList()) {
+				m.started = true;
+				Call(m, "Start");
+			}
+			return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.started).ToList();
 		}
 
 		internal static void Enter (GameObject root) {
