@@ -35,7 +35,7 @@ public static class Program {
 		switch (words[0]) {
 		case "click":
 			Click(arg, o);
-			Engine.Frame();
+			Settle();
 			break;
 		case "wait":
 			Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -46,7 +46,7 @@ public static class Program {
 		case "ad":
 			if (arg == "click") Appodeal.clickInterstitial();
 			else Appodeal.closeInterstitial();
-			Engine.Frame();
+			Settle();
 			break;
 		case "quit":
 			Application.Quit();
@@ -58,6 +58,12 @@ public static class Program {
 			break;
 		}
 		return o.ToString();
+	}
+
+	// Two frames pass after a click, so what it opened has started and updated once.
+	static void Settle () {
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	// A button by its object's name, invoked only while interactable; else OnMouseDown of a world object.

@@ -44,6 +44,8 @@ public class MenuTest : Play {
 		Level();
 		Do("click Menu", "click BackToMenu", "ad close");
 		Assert.True(Shown("Mission1") && !Shown("Play"));
+		Do("click Mission1", "wait 0.1");
+		Assert.NotNull(One<GameUI>());
 	}
 
 	[Fact]

@@ -36,10 +36,10 @@ namespace UnityEngine {
 
 		public static void Quit () { Unload(); }
 
-		// Loading takes a frame, so the old scene shows its loading panel first.
+		// Loading takes two frames, so the old scene shows its loading panel first.
 		internal static void LoadSceneAsync (int buildIndex) {
 			pendingScene = buildIndex;
-			pendingAt = frameCount + 2;
+			pendingAt = frameCount + 3;
 		}
 
 		public static void Reset () {
