@@ -33,8 +33,8 @@ namespace UnityEngine {
 				Vector2 p = c.transform.position;
 				float fx = origin.x - p.x, fy = origin.y - p.y;
 				float b = (fx * direction.x + fy * direction.y) / length, inside = fx * fx + fy * fy - c.radius * c.radius;
-				float t = inside <= 0 ? 0 : -b - (float)Math.Sqrt(Math.Max(b * b - inside, 0));
-				if (inside > 0 && (b > 0 || b * b < inside)) continue;
+				if (inside > 0 && (b > 0 || b * b < inside)) continue; // outside, and heading away or passing by
+				float t = inside <= 0 ? 0 : -b - (float)Math.Sqrt(b * b - inside);
 				if (t <= distance && t < nearest) {
 					nearest = t;
 					hit.collider = c;
