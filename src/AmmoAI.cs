@@ -38,7 +38,7 @@ public class AmmoAI : MonoBehaviour {
     {
         gameObject.transform.Translate(Vector2.up * speed_move * Time.fixedDeltaTime);
 
-        r_hit = Physics2D.Raycast(gameObject.transform.position, Vector2.up, 0.1f, (int)target_mask);
+        r_hit = Physics2D.Raycast(gameObject.transform.position, gameObject.transform.TransformDirection(Vector2.up), 0.1f, (int)target_mask);
         if (!r_hit) return;
 
         if (r_hit.collider.gameObject.tag == target_tag)

@@ -143,6 +143,18 @@ public class BattleTest : Play {
 	}
 
 	[Fact]
+	public void AShotLooksAlongItsOwnCourse () {
+		Level();
+		Vector3 brick = Find("Brick").transform.position;
+		GameObject target = Object.Instantiate(One<Game>().prefabMamont, brick + new Vector3(1, -0.35f, 0), Quaternion.identity);
+		GameObject shot = Shot("Bullet", brick + new Vector3(-1, -0.35f, 0));
+		shot.transform.rotation = Quaternion.AngleAxis(-90, Vector3.forward);
+		Do("wait 0.3");
+		Assert.False(shot);
+		Assert.True(Health(target.GetComponent<AI>()) < 2500);
+	}
+
+	[Fact]
 	public void DamageSmokesAndDeathExplodes () {
 		Level();
 		TowerAI t = Build("Platform5", "T90");
