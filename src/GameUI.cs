@@ -169,10 +169,16 @@ public class GameUI : MonoBehaviour {
 		default:
 			break;
 		}
-		Time.timeScale = time_scale;
+		if (Time.timeScale != 0) { // на паузе новая скорость ждёт снятия паузы
+			Time.timeScale = time_scale;
+		}
 	}
 
 	public void ClickPause () {
+		// After a win or a defeat the result panel stays and time stays stopped.
+		if (panelWinLose.activeSelf) {
+			return;
+		}
 		imagePlay.gameObject.SetActive (false);
 		imagePause.gameObject.SetActive (false);
 		if (Time.timeScale != 0) {
