@@ -235,6 +235,7 @@ public class AI : MonoBehaviour
 
     public void SetDamage(float dmg) 
     { 
+        if (current_health <= 0) return; // юнит уже уничтожен
         // Health clamps to zero instead of going negative.
         if (dmg > current_health)
             current_health = 0;

@@ -28,6 +28,7 @@ public class HeadquatersAI : MonoBehaviour
 
     public void SetDamage(float damage)                           // здесь высчитывается текущее значение здоровья
     {
+        if (current_health <= 0) return; // штаб уже уничтожен, крах запущен один раз
         // Health clamps to zero instead of going negative.
         if (current_health < damage)
             current_health = 0;
