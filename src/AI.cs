@@ -212,7 +212,7 @@ public class AI : MonoBehaviour
     }
     private IEnumerator Shot()
     {
-        GameObject whizbang = Instantiate(ammo, gun_berel_end.transform.position, gun_berel_end.transform.rotation) as GameObject;
+        GameObject whizbang = Instantiate(ammo, gun_berel_end.transform.position, gun_berel_end.transform.rotation);
         AmmoAI ai_ammo = whizbang.GetComponent<AmmoAI>();
         ai_ammo.SetDamage(damage);
 

@@ -38,14 +38,14 @@ public class AmmoAI : MonoBehaviour {
     {
         gameObject.transform.Translate(Vector2.up * speed_move * Time.fixedDeltaTime);
 
-        r_hit = Physics2D.Raycast(gameObject.transform.position, gameObject.transform.TransformDirection(Vector2.up), 0.1f, (int)target_mask);
+        r_hit = Physics2D.Raycast(gameObject.transform.position, gameObject.transform.TransformDirection(Vector2.up), 0.1f, target_mask);
         if (!r_hit) return;
 
         if (r_hit.collider.gameObject.tag == target_tag)
         {
             AI ai_target = r_hit.collider.gameObject.GetComponent<AI>();
 
-            if (iAmmo is IAmmoAI)
+            if (iAmmo != null)
                 iAmmo.CalculateDamageForArmor(ai_target);
             else
             {
@@ -70,7 +70,7 @@ public class AmmoAI : MonoBehaviour {
         }
 
         // Still runs after Destroy above, because Destroy takes effect at the end of the frame.
-        if (iAmmo is IAmmoAI)
+        if (iAmmo != null)
             iAmmo.HitToObject();
     }
 

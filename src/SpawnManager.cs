@@ -151,7 +151,7 @@ public struct SpawnUnitsGroup
         while (count > 0)
         {
             // Each new unit gets the manager's waypoints so its AI has a path.
-            GameObject unit = UnityEngine.Object.Instantiate(sm.unitPrefabs[type_unit], sm.spawnPoint.position, sm.spawnPoint.rotation) as GameObject;
+            GameObject unit = UnityEngine.Object.Instantiate(sm.unitPrefabs[type_unit], sm.spawnPoint.position, sm.spawnPoint.rotation);
             unit.GetComponent<EnemiesAI>().waypoints = sm.waypoints;
             // Changes only this struct's copy, since it is a value type.
             count--;

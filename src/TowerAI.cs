@@ -33,7 +33,7 @@ public class TowerAI : AI
     {
         // спавн платформы (на которой юнит стоял до этого)
 
-        GameObject tower_platform = Instantiate(g.prefabPlatform, transform.position, transform.rotation) as GameObject;
+        GameObject tower_platform = Instantiate(g.prefabPlatform, transform.position, transform.rotation);
         // The platform stays inactive until the tower's own destruction has been issued.
         tower_platform.SetActive(false);
 
