@@ -86,9 +86,8 @@ public class AI : MonoBehaviour
                 {
                     // With a scale of 0.5 and a range of 2, the circle's local scale is 1.
                     float radius_s = radius_scale * max_attack_distance;
-                    Vector2 temp = new Vector2(radius_s, radius_s);
 
-                    radius_range.transform.localScale = temp;
+                    radius_range.transform.localScale = new Vector2(radius_s, radius_s);
                     radius_range.SetActive(true);
                     radius_timer -= Time.deltaTime;
                 }
@@ -243,7 +242,7 @@ public class AI : MonoBehaviour
             current_health -= dmg;
 
         if (current_health <= 0)
-    {
+        {
 
             // Destroy is deferred to the end of the frame, so the smoke checks below still run.
             DestroyThisUnit();
@@ -262,12 +261,11 @@ public class AI : MonoBehaviour
 
     protected virtual void DestroyThisUnit()
     {
-        GameObject expl = destroy_sprite;
         // Detached so the explosion outlives Destroy(gameObject). It is removed after one second.
-        expl.transform.parent = null;
-        expl.SetActive(true);
+        destroy_sprite.transform.parent = null;
+        destroy_sprite.SetActive(true);
         Destroy(gameObject);
-        Destroy(expl, 1f);
+        Destroy(destroy_sprite, 1f);
     }
 
     // метод, который выполняет поворот юнита к цели, чаще всего турели 

@@ -91,12 +91,11 @@ public class AmmoAI : MonoBehaviour {
 
         if (smallExplosion)
         {
-            GameObject expl = smallExplosion;
             // Detached so the explosion stays after the projectile is gone. It is removed after
             // one second.
-            expl.transform.parent = null;
-            expl.SetActive(true);
-            Destroy(expl, 1f);
+            smallExplosion.transform.parent = null;
+            smallExplosion.SetActive(true);
+            Destroy(smallExplosion, 1f);
         }
     }
 }

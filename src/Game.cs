@@ -284,8 +284,7 @@ public class Game : MonoBehaviour {
 		string r = AES.Decrypt (v, key);
 		// Any failed parse, including an entry that was never saved, returns the supplied default.
 		try {
-			int result = System.Convert.ToInt32 (r);
-			return result;
+			return System.Convert.ToInt32 (r);
 		} catch {
 			return defaulth_value;
 		}

@@ -39,8 +39,7 @@ public class RandomColor : MonoBehaviour {
             if (index_color < colorList.Count)
             {
                 ColorBlock colors = thisButton.colors;
-                Color rColor = colorList[index_color];
-                colors.normalColor = rColor;
+                colors.normalColor = colorList[index_color];
                 thisButton.colors = colors;
                 index_color++;
             }

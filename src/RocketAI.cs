@@ -43,14 +43,13 @@ public class RocketAI : AmmoAI, IAmmoAI
                     Destroy(source_detonate_brick.gameObject, 1f);
                 }
 
-                ParticleSystem brickDestroyed = brickDestroy;
-                brickDestroyed.transform.parent = null;
+                brickDestroy.transform.parent = null;
                 // The effect is moved to the brick before the brick is destroyed, then played and
                 // removed after 0.5 s.
-                brickDestroyed.transform.position = r_hit.collider.gameObject.transform.position; //забираем позицию кирпича
+                brickDestroy.transform.position = r_hit.collider.gameObject.transform.position; //забираем позицию кирпича
                 Destroy(r_hit.collider.gameObject); //удаляем его
-                brickDestroyed.Play();
-                Destroy(brickDestroyed.gameObject, 0.5f);
+                brickDestroy.Play();
+                Destroy(brickDestroy.gameObject, 0.5f);
 
                 Destroy(gameObject);
 
