@@ -208,7 +208,7 @@ public class Game : MonoBehaviour {
 			return tower_key[current_tower];
 		}
 	}
-	#endregion // region #1
+	#endregion
 
 	#region Accessors For Saved Data
 	// далее идут сеттеры и геттеры для доступа к параметрам
@@ -256,7 +256,7 @@ public class Game : MonoBehaviour {
 			return System.Convert.ToInt32 (BSF.Decrypt (_free_gold_pack, keyGolg));
 		}
 	}
-	#endregion // region #2
+	#endregion
 
 	#region Encrypt/Decrypt for saves and loads operations
 	public static void Save (string key, string value) { // метод для сохранения данных
@@ -289,5 +289,5 @@ public class Game : MonoBehaviour {
 			return defaulth_value;
 		}
 	}
-	#endregion // region #3
+	#endregion
 }

@@ -7,8 +7,7 @@ public class ReserchAll5Button : MonoBehaviour {
 	public int cost;
 	public string key;
 	/// <summary>
-	/// Each button stands for this single level. It is not set anywhere in the shown code, so it
-	/// stays 1.
+	/// Each button stands for this single level. It is not set anywhere, so it stays 1.
 	/// </summary>
 	private int level = 1;
 	private int current_reserch_level;
