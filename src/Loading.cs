@@ -17,8 +17,7 @@ public class Loading : MonoBehaviour {
 
 	void Update () {
 		if (loading) {
-			// Both conditions reduce to current_scene > 0.
-			if (Game.current_scene > 0 && Game.current_scene != 0) { // номер миссии или конец
+			if (Game.current_scene > 0) { // номер миссии или конец
 				s = string.Format ("LEVEL {0}\n\nLOADING", Game.current_scene.ToString());
 			} else if (isLastLevel) {
 				s = "TO BE CONTINUED";
