@@ -211,8 +211,8 @@ public class AI : MonoBehaviour
     }
     private IEnumerator Shot()
     {
-        GameObject whizbang = Instantiate(ammo, gun_berel_end.transform.position, gun_berel_end.transform.rotation);
-        AmmoAI ai_ammo = whizbang.GetComponent<AmmoAI>();
+        GameObject ammo_object = Instantiate(ammo, gun_berel_end.transform.position, gun_berel_end.transform.rotation);
+        AmmoAI ai_ammo = ammo_object.GetComponent<AmmoAI>();
         ai_ammo.SetDamage(damage);
 
         if (current_target)

@@ -9,7 +9,7 @@ public class Loading : MonoBehaviour {
 
 	public Text loading;
 
-	private string s = string.Empty; // заглушка не иметь дело со стрингбилдером
+	private string loading_text = string.Empty; // заглушка не иметь дело со стрингбилдером
 
 	public void ShowLoading (bool state) {
 		this.state = state;
@@ -18,15 +18,15 @@ public class Loading : MonoBehaviour {
 	void Update () {
 		if (loading) {
 			if (Game.current_scene > 0) { // номер миссии или конец
-				s = string.Format ("LEVEL {0}\n\nLOADING", Game.current_scene.ToString());
+				loading_text = string.Format ("LEVEL {0}\n\nLOADING", Game.current_scene.ToString());
 			} else if (isLastLevel) {
-				s = "TO BE CONTINUED";
+				loading_text = "TO BE CONTINUED";
 			} else {
-				s = "LOADING";
+				loading_text = "LOADING";
 			}
 
-			if (loading.text != s) {
-				loading.text = s;
+			if (loading.text != loading_text) {
+				loading.text = loading_text;
 			}
 		}
 
